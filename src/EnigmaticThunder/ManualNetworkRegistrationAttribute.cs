@@ -1,0 +1,17 @@
+using System;
+
+namespace EnigmaticThunder
+{
+    /// <summary>
+    /// Marker attribute applied at assembly level; its body holds no logic, only the type name
+    /// matters.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class ManualNetworkRegistrationAttribute : Attribute { }
+}
+
+namespace R2API.Utils
+{
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class ManualNetworkRegistrationAttribute : Attribute { }
+}
