@@ -1,5 +1,8 @@
 using System;
 
+[assembly: EnigmaticThunder.ManualNetworkRegistration]
+[assembly: R2API.Utils.ManualNetworkRegistration]
+
 namespace EnigmaticThunder
 {
     /// <summary>
