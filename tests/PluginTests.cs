@@ -26,14 +26,14 @@ public class PluginJobs
     [Fact]
     public void DropsFollowTheSettingsOnlyDuringTheDrop()
     {
-        var boss = new BossGroup { bonusRewardCount = 9 };
+        var boss = new BossGroup { bonusRewardCount = 8 };
         Awake("Max Extra Drops = 1");
         boss.DropRewards();
         Awake("Max Extra Drops = -1");
         boss.DropRewards();
         Awake("# Max Extra Drops = 1");
         boss.DropRewards();
-        Assert.Equal((2 + 10 + 6, 9), (boss.droppedCount, boss.bonusRewardCount));
+        Assert.Equal((2 + 9 + 6, 8), (boss.droppedCount, boss.bonusRewardCount));
     }
 
     [Fact]
